@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Demo menu. Each button loads a scene by name, so those scenes must be in the build settings.
+/// </summary>
+public class Entry : MonoBehaviour {
+
+    void OnGUI() {
+        if (GUI.Button(new Rect(150, 100, 500, 100), "AnalyticsEntry")) {
+            Application.LoadLevel("AnalyticsEntry");
+        }
+
+        if (GUI.Button(new Rect(150, 300, 500, 100), "Push")) {
+            Application.LoadLevel("PushDemo");
+        }
+
+        if (GUI.Button(new Rect(150, 500, 500, 100), "Social")) {
+            Application.LoadLevel("SocialDemo");
+        }
+    }
+}
