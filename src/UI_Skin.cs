@@ -129,7 +129,7 @@ public class UI_Skin : UI_Base {
         tempBtn.SetBtnCall(null, Btn_NotickClick);
         taa = tempBtn.gameObject.AddComponent<Anima_Scale>();
         taa.AddAnima("down", Const_Data.BtnDownAnima, 1);
-        taa.AddAnima("down", Const_Data.BtnUpAnima, -1);
+        taa.AddAnima("up", Const_Data.BtnUpAnima, -1);
         tempBtn.SetAnimaCompent(taa);
         tempBtn.SetAnima("down", "up");
 

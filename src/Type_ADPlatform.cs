@@ -1,0 +1,6 @@
+//广告平台
+public enum Type_ADPlatform
+{
+    Type_Byte,
+    Type_QQ,
+}
