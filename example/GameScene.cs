@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public static class GameScene
 {
-    /// <summary>Seconds of game time run before the first command: the ads asked for at start have loaded.</summary>
-    public const float StartTime = 3;
+    /// <summary>Seconds of game time run before the first command.</summary>
+    public const float StartTime = 1;
 
     public static void Build()
     {

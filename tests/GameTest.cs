@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using ByteDance.Union;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -25,10 +26,11 @@ public abstract class GameTest : IDisposable
         Application.persistentDataPath = SaveDir;
     }
 
-    protected static void StartGame()
+    /// <summary>The game as the example starts it, by default also with the start's ads loaded.</summary>
+    protected static void StartGame(bool bAdsLoaded = true)
     {
         GameScene.Build();
-        Host.Wait(GameScene.StartTime);
+        Host.Wait(GameScene.StartTime + (bAdsLoaded ? AdNative.LoadTime : 0));
     }
 
     protected void Restart()

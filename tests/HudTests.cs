@@ -1,4 +1,5 @@
 using System.Linq;
+using ByteDance.Union;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -15,7 +16,7 @@ public class HudTests : GameTest
     [Fact]
     public void BombAndRandom_UseTheStock_ThenAnAdAddsOneAndTheRewardShowsIt()
     {
-        StartGame();
+        StartGame(false);
 
         Click("btn_Bomb");
         Assert.Equal(Type_Ball.Bomb, WaitingBall().BallType);
@@ -28,15 +29,15 @@ public class HudTests : GameTest
         Assert.Equal(0, Player.m_RadomNum);
 
         Click("btn_Bomb");
-        Host.Wait(RewardVideoAdPlay);
+        Assert.Equal("正在加载视频。。。", TextOf("UI_Notice(Clone)/Back/InfoText"));
+        Host.Wait(AdWait);
         Assert.Equal(1, Player.m_BombNum);
         Assert.Equal("1x", Num(Hud + "lock_Down/btn_Bomb/Num"));
         Assert.Equal("ball_bomb", SpriteOf("UI_Reward(Clone)/Back/Ball/Ball"));
     }
 
-    // An ad loads in 2 s, then plays for 3 s.
-    internal const float AdWait = 5.5f;
-    const float RewardVideoAdPlay = 3.5f;
+    // An ad that is not loaded yet loads, then plays.
+    internal const float AdWait = AdNative.LoadTime + RewardVideoAd.PlayTime + 0.3f;
 
     [Fact]
     public void BombAndRandom_DoNothingWhenTheGameIsOver_OrWithNoWaitingBall()

@@ -165,7 +165,7 @@ public class PopupTests : GameTest
         Manager_SDK._Instance.ShowRewardAd(Type_AD.AD_LvUP);
         Assert.True(Shown("UI_Notice(Clone)"));
         Assert.False(Shown("UI_Notice(Clone)/Back/Btn_GO"));
-        Host.Wait(2.1f);
+        Host.Wait(ByteDance.Union.AdNative.LoadTime + 0.1f);
         Assert.False(Shown("UI_Notice(Clone)"));
         Assert.Contains("[ad] playing REWARD_SLOT_ID_LVUP", Host.Output);
 
@@ -174,7 +174,7 @@ public class PopupTests : GameTest
         Click("UI_Notice(Clone)/Back/Btn_Close");
         Host.Wait(0.6f);
         Assert.False(Shown("UI_Notice(Clone)"));
-        Host.Wait(2);
+        Host.Wait(ByteDance.Union.AdNative.LoadTime);
         Assert.DoesNotContain("[ad] playing REWARD_SLOT_ID_T_SKIN", Host.Output);
     }
 }

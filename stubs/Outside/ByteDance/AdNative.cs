@@ -1,5 +1,5 @@
 // Stand-in for the ByteDance.Union rewarded-video ad SDK (less AdDislike, which is the game's own
-// in src/). No ad service is reached: a load answers 2 s of game time later, and a shown ad plays
+// in src/). No ad service is reached: a load answers 2.2 s of game time later, and a shown ad plays
 // for 3 s, then reports that it was watched to the end and rewards with the slot's reward. No
 // callback ever comes within the call that asked for it.
 using UnityEngine;
@@ -16,7 +16,7 @@ namespace ByteDance.Union
 
     public sealed class AdNative
     {
-        public const float LoadTime = 2;
+        public const float LoadTime = 2.2f;
 
         public void LoadRewardVideoAd(AdSlot adSlot, IRewardVideoAdListener listener)
         {
