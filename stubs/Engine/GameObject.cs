@@ -128,8 +128,8 @@ namespace UnityEngine
             Host.s_Objects.Remove(this);
         }
 
-        // A copy of this object and its children, as Object.Instantiate makes it: public and
-        // [SerializeField] fields are copied, and references inside the copied tree are mapped
+        // A copy of this object and its children, as Object.Instantiate makes it: public fields
+        // are copied, and references inside the copied tree are mapped
         // to the copies.
         internal GameObject Clone()
         {
@@ -145,7 +145,7 @@ namespace UnityEngine
                 for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))) continue;
+                        if (f.IsNotSerialized || !f.IsPublic) continue;
                         object value = f.GetValue(from);
                         Object target;
                         if (value is Object && map.TryGetValue((Object)value, out target)) value = target;

@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeOutBounce, easeInBack }
+    public enum EaseType { easeOutBounce, easeInBack }
 
     Vector3 m_vFrom, m_vTo;
     float m_fTime, m_fPass;
