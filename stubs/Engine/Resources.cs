@@ -22,14 +22,20 @@ namespace UnityEngine
     {
         static Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
         static Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+        static Dictionary<string, string> s_Files = new Dictionary<string, string>();
 
         static string Root { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources"); } }
 
         public static Object Load(string path)
         {
-            string dir = Path.GetDirectoryName(Path.Combine(Root, path));
-            if (!Directory.Exists(dir)) return null;
-            string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f.EndsWith(".png")).FirstOrDefault();
+            // The file a path names is looked up once; a path with no file stays null.
+            string file;
+            if (!s_Files.TryGetValue(path, out file))
+            {
+                string dir = Path.GetDirectoryName(Path.Combine(Root, path));
+                file = !Directory.Exists(dir) ? null : Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f.EndsWith(".png")).FirstOrDefault();
+                s_Files[path] = file;
+            }
             return file == null ? null : LoadFile(file, typeof(Object));
         }
 
