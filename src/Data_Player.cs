@@ -95,16 +95,18 @@ public class Data_Player
         return skin == null ? 0 : skin.ID;
     }
 
-    //解锁次数+1，bUnlock 时次数满即解锁并使用
+    //bUnlock 时直接解锁并使用，否则解锁次数+1
     public void AddOneToSkin(int ID, bool bUnlock)
     {
         Data_Skin skin = GetSkin(ID);
         if (skin == null || !skin.bLock)
             return;
 
-        skin.CurCnt++;
-        if (!bUnlock || skin.CurCnt < skin.MaxCnt)
+        if (!bUnlock)
+        {
+            skin.CurCnt++;
             return;
+        }
 
         skin.bLock = false;
         switch (skin.Group)
@@ -122,12 +124,16 @@ public class Data_Player
         }
     }
 
+    //任务进度：解锁次数为 nNum，满即解锁
     public void AddUnLockProgress(int ID, int nNum)
     {
-        for (int i = 0; i < nNum; i++)
-        {
+        Data_Skin skin = GetSkin(ID);
+        if (skin == null || !skin.bLock)
+            return;
+
+        skin.CurCnt = nNum;
+        if (skin.CurCnt >= skin.MaxCnt)
             AddOneToSkin(ID, true);
-        }
     }
 
     //检查数据，补上缺少的

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 //存档第一行：玩家数据
+[System.Serializable]
 public class Data_PlayerSaveData
 {
     public string m_Ver;

@@ -1,4 +1,5 @@
 //存档中一个球的数据
+[System.Serializable]
 public class Data_SaveData
 {
     public int BallType;

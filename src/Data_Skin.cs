@@ -1,4 +1,5 @@
 //皮肤数据，来自 Config/Skin
+[System.Serializable]
 public class Data_Skin
 {
     public int ID;

@@ -126,7 +126,7 @@ public class Manager_Game : MonoBehaviour
     bool ChangeLayBall(Type_Ball BallType)
     {
         Ctr_Ball ball = GetLayBall();
-        if (ball == null)
+        if (ball == null || ball.BallType == BallType)
             return false;
 
         ball.SetType(BallType);

@@ -63,7 +63,7 @@ public class UI_Task : UI_Base {
 
         Anima_Scale temAnim = m_Btn_OK.gameObject.AddComponent<Anima_Scale>();
         temAnim.AddAnima("down", Const_Data.BtnDownAnima, 1);
-        temAnim.AddAnima("up", Const_Data.BtnUpAnima);
+        temAnim.AddAnima("up", Const_Data.BtnUpAnima, -1);
         m_Btn_OK.SetAnimaCompent(temAnim);
         m_Btn_OK.SetAnima("down", "up");
         // The progress bar has five slots, children "1" to "5", each with an "Ok" child. The fifth

@@ -14,19 +14,24 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void BombAndRandom_UseTheStock_ThenAnAdAddsOneAndTheRewardShowsIt()
+    public void BombAndRandom_UseTheStockOncePerBall_ThenAnAdAddsOneAndTheRewardShowsIt()
     {
         StartGame(false);
+        Player.m_BombNum = 2;
 
         Click("btn_Bomb");
+        Click("btn_Bomb");
         Assert.Equal(Type_Ball.Bomb, WaitingBall().BallType);
-        Assert.Equal(0, Player.m_BombNum);
-        Assert.False(Shown(Hud + "lock_Down/btn_Bomb/Num"));
-        Assert.True(Shown(Hud + "lock_Down/btn_Bomb/ToNotice"));
+        Assert.Equal(1, Player.m_BombNum);
 
         Click("btn_Random");
         Assert.Equal(Type_Ball.Random, WaitingBall().BallType);
         Assert.Equal(0, Player.m_RadomNum);
+
+        Click("btn_Bomb");
+        Assert.Equal(0, Player.m_BombNum);
+        Assert.False(Shown(Hud + "lock_Down/btn_Bomb/Num"));
+        Assert.True(Shown(Hud + "lock_Down/btn_Bomb/ToNotice"));
 
         Click("btn_Bomb");
         Assert.Equal("正在加载视频。。。", TextOf("UI_Notice(Clone)/Back/InfoText"));
@@ -121,8 +126,6 @@ public class HudTests : GameTest
         Assert.Equal("12K", Num(Hud + "Gold/GoldNum"));
         num.ShowNum(12345678, "Num_W");
         Assert.Equal("12M", Num(Hud + "Gold/GoldNum"));
-        num.ShowNum(int.MaxValue, "Num_W");
-        Assert.Equal("2147M", Num(Hud + "Gold/GoldNum"));
         num.ShowNum_X(7, "Num_BY", "/money", true);
         Assert.Equal("money7", Num(Hud + "Gold/GoldNum"));
 

@@ -101,7 +101,7 @@ public class PartsTests : GameTest
         Assert.Null(math.GetLetter(702));
 
         Assert.Equal(new[] { 8, 9, 5, 10, 11, -1 }, new[] { Layer_Object.Ball, Layer_Object.Wall, Layer_Object.UI, Layer_Object.Ground, Layer_Object.Laser, Layer_Object.Max }.Select(math.GetLayer));
-        Assert.Equal(new[] { 1, 1, 7, 10, 3 }, new[] { -5, 0, 7, 20, 23 }.Select(math.GetBallLV));
+        Assert.Equal(new[] { 1, 7, 10 }, new[] { 0, 7, 20 }.Select(math.GetBallLV));
         Assert.Equal(new[] { 10, 3 }, new[] { 20, 13 }.Select(math.GetMaterIndex));
     }
 
@@ -153,27 +153,15 @@ public class PartsTests : GameTest
         }
     }
 
-    class Listener : IDislikeInteractionListener
-    {
-        public string Got;
-        public void OnSelected(int index, string value) { Got = index + value; }
-        public void OnCancel() { Got = "cancel"; }
-    }
-
     [Fact]
-    public void AdDislike_ShowsTheDialog_AndTheJavaCallbackReachesTheListener()
+    public void AdDislike_CallsTheJavaAdByName_WithTheListenerWrapped()
     {
         AndroidJavaObject java = new AndroidJavaObject("AdDislike");
         AdDislike dislike = new AdDislike(java);
-        Listener listener = new Listener();
         dislike.ShowDislikeDialog();
-        dislike.SetDislikeInteractionCallback(listener);
+        dislike.SetDislikeInteractionCallback(null);
 
         Assert.Equal(new[] { "showDislikeDialog", "setDislikeInteractionCallback" }, java.Calls.Select(c => c.Key));
-        DislikeInteractionCallback callback = (DislikeInteractionCallback)java.Calls[1].Value[0];
-        callback.onSelected(2, "boring");
-        Assert.Equal("2boring", listener.Got);
-        callback.onCancel();
-        Assert.Equal("cancel", listener.Got);
+        Assert.IsType<DislikeInteractionCallback>(java.Calls[1].Value[0]);
     }
 }

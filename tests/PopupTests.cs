@@ -49,7 +49,7 @@ public class PopupTests : GameTest
     }
 
     [Fact]
-    public void Task_BarOpensTheTask_OkStartsIt_CompleteOkAddsUnlockProgress()
+    public void Task_BarOpensTheTask_OkStartsIt_CompleteOkBringsTheUnlockCountToItsNumber()
     {
         StartGame();
         Manager_Task._Instance.CreateNewTask();
@@ -59,7 +59,9 @@ public class PopupTests : GameTest
         Click("btn_collect");
         Assert.Equal(desc, TextOf("UI_Task(Clone)/Back/TaskInfo"));
         Assert.Equal("Btn_Ready", SpriteOf("UI_Task(Clone)/Back/Btn_OK"));
+        Vector3 okPos = UI("UI_Task(Clone)/Back/Btn_OK").transform.localPosition;
         Click("Btn_OK");
+        Assert.Equal(okPos, UI("UI_Task(Clone)/Back/Btn_OK").transform.localPosition);
         Assert.True(Manager_Task._Instance.ActTask.bStart);
         Host.Wait(0.6f);
         Assert.False(Shown("UI_Task(Clone)"));
@@ -70,10 +72,14 @@ public class PopupTests : GameTest
         Assert.Equal("vip_1", SpriteOf(progress + "5/Ok"));
         Assert.False(Shown("UI_Task(Clone)/Back/TaskInfo"));
         Click("Btn_OK");
+        Click("Btn_OK");
         Assert.Equal(3, Player.GetSkin(201).CurCnt);
+        Assert.True(Player.GetSkin(201).bLock);
 
         Host.Wait(0.6f);
         UI_Task._Instance.ShowTaskComplete(5, "201/vip_1", 201);
+        Host.Wait(0.6f);
+        Assert.True(Shown("UI_Task(Clone)"));
         Click("Btn_OK");
         Assert.False(Player.GetSkin(201).bLock);
         Assert.Equal(201, Player.GetBallSkinData().ID);

@@ -71,7 +71,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void SkinShop_AdGivesGold_OrACountToTheVipSkin()
+    public void SkinShop_AdGivesGold_OrUnlocksTheVipSkin()
     {
         StartGame();
         Click("btn_skin");
@@ -84,8 +84,8 @@ public class ShopTests : GameTest
         Click("Btn_Right");
         Click("Btn_Notice");
         Host.Wait(HudTests.AdWait);
-        Assert.Equal(1, Player.GetSkin(201).CurCnt);
-        Assert.True(Player.GetSkin(201).bLock);
+        Assert.False(Player.GetSkin(201).bLock);
+        Assert.Equal(201, Player.m_UseVipID);
         Assert.Equal("vip_1", SpriteOf("UI_Reward(Clone)/Back/Ball/Ball"));
         Assert.Equal(Const_Data.nViewGold, Player.m_Gold);
     }
@@ -107,10 +107,11 @@ public class ShopTests : GameTest
         Assert.Equal("0P", Num(Scene + "ProGress/Num"));
         Assert.Equal("100", Num(Scene + "Btn_Gold/Gold"));
 
-        Player.m_Gold = 300;
-        for (int i = 0; i < 3; i++) Click(Scene + "Btn_Gold");
+        Player.m_Gold = 100;
+        Click(Scene + "Btn_Gold");
         Assert.Equal(0, Player.m_Gold);
         Assert.False(Player.GetSkin(302).bLock);
+        Assert.True(Shown(Scene + "Btn_Use"));
         Click(Scene + "Btn_Use");
         Assert.Equal(302, Player.m_UseSceneID);
         Assert.False(Shown(Scene + "Btn_Use"));
@@ -142,15 +143,18 @@ public class ShopTests : GameTest
         Player.m_Gold = 299;
         Click(Scene + "Btn_Gold");
         Assert.Equal(299, Player.m_Gold);
-        Player.m_Gold = 301;
-        Click(Scene + "Btn_Gold");
-        Assert.Equal(1, Player.m_Gold);
-        Assert.Equal("33P", Num(Scene + "ProGress/Num"));
+        Assert.True(Player.GetSkin(304).bLock);
 
-        Player.GetSkin(304).CurCnt = 2;
+        Player.GetSkin(304).CurCnt = 1;
         Click(Scene + "Btn_Free");
         Host.Wait(HudTests.AdWait);
         Assert.Equal("解锁次数+1", TextOf("UI_Reward(Clone)/Back/InfoText"));
+        Assert.Equal("66P", Num(Scene + "ProGress/Num"));
+        Assert.True(Shown(Scene + "Btn_Free"));
+
+        Host.Wait(AdNative.LoadTime);
+        Click(Scene + "Btn_Free");
+        Host.Wait(HudTests.AdWait);
         Assert.True(Player.GetSkin(304).bLock);
         Assert.True(Shown(Scene + "Btn_Unlock"));
         Assert.False(Shown(Scene + "Btn_Gold") || Shown(Scene + "Btn_Free"));

@@ -21,13 +21,14 @@ namespace UnityEngine
 
     public sealed class Material : Object
     {
+        [NonSerialized] internal string m_strPath;
         Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
         public void SetTexture(string propertyName, Texture value) { m_Textures[propertyName] = value; }
         public Texture mainTexture { get { Texture t; m_Textures.TryGetValue("_MainTex", out t); return t; } }
 
         internal Material Copy()
         {
-            Material m = new Material { name = name };
+            Material m = new Material { name = name, m_strPath = m_strPath };
             m.m_Textures = new Dictionary<string, Texture>(m_Textures);
             return m;
         }
@@ -35,7 +36,7 @@ namespace UnityEngine
         internal string Describe()
         {
             Texture t = mainTexture;
-            return t == null ? "material " + name : "texture " + t.m_strPath;
+            return t == null ? "material " + (m_strPath ?? name) : "texture " + t.m_strPath;
         }
     }
 

@@ -56,7 +56,7 @@ namespace UnityEngine
             if (s_Cache.TryGetValue(key, out obj)) return obj;
             string rel = file.Substring(Root.Length + 1, file.Length - Root.Length - 1 - ext.Length).Replace('\\', '/');
             if (ext == ".prefab") obj = LoadPrefab(File.ReadAllLines(file));
-            else if (ext == ".mat") obj = new Material();
+            else if (ext == ".mat") obj = new Material { m_strPath = rel };
             else if (bSprite) obj = new Sprite { m_strPath = rel };
             else if (ext == ".png") obj = new Texture { m_strPath = rel };
             else if (ext == ".wav") obj = new AudioClip();

@@ -47,8 +47,10 @@ public class iTween : MonoBehaviour
         return args.ContainsKey(key) ? Convert.ToSingle(args[key]) : value;
     }
 
+    // A new tween replaces the one already running on the object, as in iTween.
     static void Begin(GameObject target, Hashtable args, Vector3 from, Vector3 to)
     {
+        Destroy(target.GetComponent<iTween>());
         iTween tween = target.AddComponent<iTween>();
         tween.m_vFrom = from;
         tween.m_vTo = to;
