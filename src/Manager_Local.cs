@@ -270,7 +270,7 @@ public class Manager_Local : MonoBehaviour {
 
 		if(this.childThread != null)
 		{
-			this.childThread.Abort();
+			this.childThread.Join();
 		}
 	}
 

@@ -311,7 +311,6 @@ public class Manager_SDK : MonoBehaviour
         if (ad != null)
         {
             //删除原生平台资源
-            ad.Dispose();
             SetAD(AdType, null);
         }
 
@@ -360,7 +359,7 @@ public class Manager_SDK : MonoBehaviour
         //视频播放完成后，奖励验证回调，rewardVerify：是否有效，rewardAmount：奖励梳理，rewardName：奖励名称
         public void OnRewardVerify(bool rewardVerify, int rewardAmount, string rewardName)
         {
-            if(MeSDK.Reward_Complete != null)
+            if(rewardVerify && MeSDK.Reward_Complete != null)
             {
                 MeSDK.Reward_Complete();
                 MeSDK.Reward_Complete = null;

@@ -459,10 +459,10 @@ public class UI_Main : UI_Base
 
     void Btn_Random_Click()
     {
+        m_RandomPic.sprite = Manager_Asset._Instance.GetImage("ball_up");
+
         if (!Manager_Game._Instance.GameRunning)
             return;
-
-        m_RandomPic.sprite = Manager_Asset._Instance.GetImage("ball_up");
 
         if (Manager_Game._Instance.MePlayer.m_RadomNum > 0)
         {
@@ -487,12 +487,12 @@ public class UI_Main : UI_Base
 
     void Btn_Bomb_Click()
     {
+        m_BombPic.sprite = Manager_Asset._Instance.GetImage("ball_up");
+
         if (!Manager_Game._Instance.GameRunning)
             return;
 
      
-
-        m_BombPic.sprite = Manager_Asset._Instance.GetImage("ball_up");
 
         if (Manager_Game._Instance.MePlayer.m_BombNum > 0)
         {
