@@ -46,6 +46,20 @@ public class StartAndSaveTests : GameTest
         Assert.Single(Manager_Game._Instance.BallList);
     }
 
+    [Fact]
+    public void Save_UnderWayAtQuit_IsFinished()
+    {
+        // A new process, as a player starts and quits at once: its first save is still being written.
+        System.Diagnostics.Process game = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(
+            "mono", "\"" + Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Example.exe") + "\" \"" + SaveDir + "\"")
+        { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false });
+        game.StandardInput.WriteLine("quit");
+        game.StandardOutput.ReadToEnd();
+        game.WaitForExit();
+
+        Assert.Equal(2, File.ReadAllLines(SaveFile).Count(l => l.StartsWith("{") && l.EndsWith("}")));
+    }
+
     void WriteSave(string version, params Data_SaveData[] balls)
     {
         Data_PlayerSaveData player = new Data_PlayerSaveData { m_Ver = version, m_bGameRun = true, m_Lv = 2, m_Gold = 77, m_Scene = 301 };
