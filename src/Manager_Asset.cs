@@ -147,8 +147,7 @@ public class Manager_Asset : MonoBehaviour {
         string strName = Manager_Game._Instance.MePlayer.GetSkin(ID).PicName;
         if (ID > 200)
         {
-            int Idex = ID % 200;
-            strName = "ball_"+Idex;
+            strName = "ball_" + ID % 200;
         }
 
         return GetMaterByName(strName,nIndex);

@@ -53,9 +53,7 @@ public class Manager_Local : MonoBehaviour {
 
     void LoadConfig_Skin(Data_Player MePlayer)
     {
-        object Getobj = Resources.Load("Config/Skin");
-
-        TextAsset config = Getobj as TextAsset;
+        TextAsset config = Resources.Load("Config/Skin") as TextAsset;
         if(config == null)
         {
             Debug.Log("Skin config is error");
@@ -139,8 +137,6 @@ public class Manager_Local : MonoBehaviour {
 		//移除界面上所有球
 		Manager_Game._Instance.ClearAll();
 
-		List<Ctr_Ball> BallList = Manager_Game._Instance.BallList;
-
 		for(int i = 1; i < strArray.Length; i++)
 		{
 			if(strArray[i].Equals(""))
@@ -217,21 +213,20 @@ public class Manager_Local : MonoBehaviour {
 
 		lock(BallList)
 		{
-			List<Ctr_Ball> tmpList = Manager_Game._Instance.BallList;
 			Data_SaveData data = GetFreeData();
 			
-			for(int i = 0; i < tmpList.Count; i++)
+			for(int i = 0; i < BallList.Count; i++)
 			{
 				
-				data.BallType = (int)tmpList[i].BallType;
-				data.BallState = (int)tmpList[i].BallState;
-				data.Step = tmpList[i].PowerNum;
+				data.BallType = (int)BallList[i].BallType;
+				data.BallState = (int)BallList[i].BallState;
+				data.Step = BallList[i].PowerNum;
 
-				Vector3 vPos = tmpList[i].GetRecordPos();
+				Vector3 vPos = BallList[i].GetRecordPos();
 				data.PosX = (int)(vPos.x * 100);
 				data.PosY = (int)(vPos.z * 100);
 
-				vPos = tmpList[i].GetRecordVelocity();
+				vPos = BallList[i].GetRecordVelocity();
 				data.MoveX = (int)(vPos.x * 100);
 				data.MoveY = (int)(vPos.z * 100);
 				

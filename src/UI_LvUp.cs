@@ -205,13 +205,13 @@ public class UI_LvUp : UI_Base
             Manager_SDK._Instance.DisposeRewardAds(Type_AD.AD_LvUP);
         });
 
-        Const_Data.ScaleToObj_EndCall(m_BackObj, Vector3.one *0.2f, 0.50f, gameObject, "CloseUI", iTween.EaseType.easeInBack); ;
+        Const_Data.ScaleToObj_EndCall(m_BackObj, Vector3.one *0.2f, 0.50f, gameObject, "CloseUI", iTween.EaseType.easeInBack);
         CancelInvoke();
     }
 
     void Btn_Close()
     {
-        Const_Data.ScaleToObj_EndCall(m_BackObj, Vector3.one * 0.2f, 0.50f, gameObject, "CloseUI", iTween.EaseType.easeInBack); ;
+        Const_Data.ScaleToObj_EndCall(m_BackObj, Vector3.one * 0.2f, 0.50f, gameObject, "CloseUI", iTween.EaseType.easeInBack);
         CancelInvoke();
     }
 

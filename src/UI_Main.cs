@@ -382,7 +382,7 @@ public class UI_Main : UI_Base
 
     public void RefreshExp()
     {
-        m_LvExp.fillAmount = ((float)MePlayer.m_CurExp / (float)MePlayer.m_MaxExp);
+        m_LvExp.fillAmount = (float)MePlayer.m_CurExp / MePlayer.m_MaxExp;
     }
 
     public void RefreshScore()

@@ -105,7 +105,7 @@ public class UI_Notice : UI_Base
     void Ok_Click()
     {
 
-        CloseUI(); ;
+        CloseUI();
 
         
         Manager_SDK._Instance.ShowRewardAd(m_WaitType);

@@ -236,7 +236,7 @@ public class UI_Scene : UI_Base
 
         // Clamped so counts above MaxCnt show a full bar. For example, 3 of 5 gives 0.6 and shows
         // 60, while 7 of 5 gives 1.0 and shows 100.
-        float fV = (float)tmpSkin.CurCnt/(float)tmpSkin.MaxCnt;
+        float fV = (float)tmpSkin.CurCnt/tmpSkin.MaxCnt;
         fV = fV > 1.0f ? 1.0f : fV;
         m_FillPic.fillAmount = fV;
         int nV = (int) (fV * 100);

@@ -186,8 +186,7 @@ public class UI_Skin : UI_Base {
             Skin_Group.transform.localScale = Vector3.one;
             Skin_Group.transform.localPosition = Vector3.zero;
             Skin_Group.transform.localEulerAngles = Vector3.zero;
-            var temp_Pre_SkinGroup = Skin_Group.GetComponent<Pre_SkinGroup>();
-            m_GroupList.Add(nIndex, temp_Pre_SkinGroup);
+            m_GroupList.Add(nIndex, Skin_Group.GetComponent<Pre_SkinGroup>());
         }
         return m_GroupList[nIndex];
     }
@@ -211,7 +210,7 @@ public class UI_Skin : UI_Base {
                 m_TaskObj.SetActive(false);
 
                 m_NoticeBtn.sprite = Manager_Asset._Instance.GetImage("btn_gold");
-                m_NoticeIcon.gameObject.SetActive(true);
+                m_NoticeIcon.SetActive(true);
                 break;
             case 1:
                 m_Tilte.sprite = Manager_Asset._Instance.GetImage("title_table");
@@ -225,7 +224,7 @@ public class UI_Skin : UI_Base {
                 m_TaskObj.SetActive(false);
 
                 m_NoticeBtn.sprite = Manager_Asset._Instance.GetImage("btn_gold");
-                m_NoticeIcon.gameObject.SetActive(true);
+                m_NoticeIcon.SetActive(true);
                 break;
             case 2:
                 m_nUnlockGold = Manager_Game._Instance.MePlayer.GetCheapestSkinGold(2);
@@ -237,7 +236,7 @@ public class UI_Skin : UI_Base {
                 m_TaskObj.SetActive(true);
 
                 m_NoticeBtn.sprite = Manager_Asset._Instance.GetImage("btn_free");
-                m_NoticeIcon.gameObject.SetActive(false);
+                m_NoticeIcon.SetActive(false);
                 break;
             default:
                 break;
@@ -338,7 +337,6 @@ public class UI_Skin : UI_Base {
                 break;
 
         }
-        return;
     }
 
     private void Btn_NotickClick() {
