@@ -18,7 +18,7 @@ public class Manager_Math {
 		
 	List<char[]>  m_LetterList  = new List<char[]>();
 	Vector3[] m_WallDir = new Vector3[4];
-	int[] m_Layer = new int[5];
+	int[] m_Layer = new int[(int)Layer_Object.Max];
 	void InitLetter()
 	{
 		List<char[]> tmpList = new List<char[]>();

@@ -53,7 +53,7 @@ public class UI_Main : UI_Base
     UI_Guide m_GuideScr;
     
 
-    System.Action[] m_RefreshList = new System.Action[8];     //刷新
+    System.Action[] m_RefreshList = new System.Action[(int)Type_MainUI.Max];     //刷新
 
 
 
