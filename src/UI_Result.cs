@@ -44,22 +44,22 @@ public class UI_Result : UI_Base
 
         m_BackObj = transform.Find("Back").gameObject;
 
-        UI_Button btnOk = transform.Find("Back/Btn_Free").GetComponent<UI_Button>();
-        Anima_Scale btnScaleDown = btnOk.gameObject.AddComponent<Anima_Scale>();
-        btnScaleDown.AddAnima("down", Const_Data.BtnDownAnima);
-        btnScaleDown.AddAnima("up", Const_Data.BtnUpAnima);
-        btnOk.SetAnimaCompent(btnScaleDown);
-        btnOk.SetAnima("down", "up");
-        btnOk.SetBtnCall(null, Btn_Free_Click);
+        UI_Button btnFree = transform.Find("Back/Btn_Free").GetComponent<UI_Button>();
+        Anima_Scale btnScale = btnFree.gameObject.AddComponent<Anima_Scale>();
+        btnScale.AddAnima("down", Const_Data.BtnDownAnima);
+        btnScale.AddAnima("up", Const_Data.BtnUpAnima);
+        btnFree.SetAnimaCompent(btnScale);
+        btnFree.SetAnima("down", "up");
+        btnFree.SetBtnCall(null, Btn_Free_Click);
 
 
-        UI_Button btnClose = transform.Find("Back/Btn_Restart").GetComponent<UI_Button>();
-        btnScaleDown = btnClose.gameObject.AddComponent<Anima_Scale>();
-        btnScaleDown.AddAnima("down", Const_Data.BtnDownAnima);
-        btnScaleDown.AddAnima("up", Const_Data.BtnUpAnima);
-        btnClose.SetAnimaCompent(btnScaleDown);
-        btnClose.SetAnima("down", "up");
-        btnClose.SetBtnCall(null, Btn_ReStatrClick);
+        UI_Button btnRestart = transform.Find("Back/Btn_Restart").GetComponent<UI_Button>();
+        btnScale = btnRestart.gameObject.AddComponent<Anima_Scale>();
+        btnScale.AddAnima("down", Const_Data.BtnDownAnima);
+        btnScale.AddAnima("up", Const_Data.BtnUpAnima);
+        btnRestart.SetAnimaCompent(btnScale);
+        btnRestart.SetAnima("down", "up");
+        btnRestart.SetBtnCall(null, Btn_ReStatrClick);
     }
 
     public void OpenUI()

@@ -47,10 +47,10 @@ public class UI_Reward : UI_Base
         BallObj.SetActive(false);
 
         UI_Button btnOk = transform.Find("Back/Btn_Free").GetComponent<UI_Button>();
-        Anima_Scale btnScaleDown = btnOk.gameObject.AddComponent<Anima_Scale>();
-        btnScaleDown.AddAnima("down", Const_Data.BtnDownAnima);
-        btnScaleDown.AddAnima("up", Const_Data.BtnUpAnima);
-        btnOk.SetAnimaCompent(btnScaleDown);
+        Anima_Scale btnScale = btnOk.gameObject.AddComponent<Anima_Scale>();
+        btnScale.AddAnima("down", Const_Data.BtnDownAnima);
+        btnScale.AddAnima("up", Const_Data.BtnUpAnima);
+        btnOk.SetAnimaCompent(btnScale);
         btnOk.SetAnima("down", "up");
         btnOk.SetBtnCall(null, Ok_Click);
     }

@@ -77,66 +77,66 @@ public class UI_Scene : UI_Base
 
         m_ProgressObj = transform.Find("ProGress").gameObject;
 
-        UI_Button btnOk = transform.Find("Btn_Unlock").GetComponent<UI_Button>();
-        m_UnLockObj = btnOk.gameObject;
-        Anima_Scale btnScaleDown = m_UnLockObj.AddComponent<Anima_Scale>();
-        btnScaleDown.AddAnima("down", Const_Data.BtnDownAnima);
-        btnScaleDown.AddAnima("up", Const_Data.BtnUpAnima);
-        btnOk.SetAnimaCompent(btnScaleDown);
-        btnOk.SetAnima("down", "up");
-        btnOk.SetBtnCall(null, UnLock_Click);
+        UI_Button btn = transform.Find("Btn_Unlock").GetComponent<UI_Button>();
+        m_UnLockObj = btn.gameObject;
+        Anima_Scale btnScale = m_UnLockObj.AddComponent<Anima_Scale>();
+        btnScale.AddAnima("down", Const_Data.BtnDownAnima);
+        btnScale.AddAnima("up", Const_Data.BtnUpAnima);
+        btn.SetAnimaCompent(btnScale);
+        btn.SetAnima("down", "up");
+        btn.SetBtnCall(null, UnLock_Click);
 
-        btnOk = transform.Find("Btn_Gold").GetComponent<UI_Button>();
-        m_GoldObj = btnOk.gameObject;
+        btn = transform.Find("Btn_Gold").GetComponent<UI_Button>();
+        m_GoldObj = btn.gameObject;
         m_GoldNum= m_GoldObj.transform.Find("Gold").GetComponent<Format_Num>();
-        btnScaleDown = m_GoldObj.AddComponent<Anima_Scale>();
-        btnScaleDown.AddAnima("down", Const_Data.BtnDownAnima);
-        btnScaleDown.AddAnima("up", Const_Data.BtnUpAnima);
-        btnOk.SetAnimaCompent(btnScaleDown);
-        btnOk.SetAnima("down", "up");
-        btnOk.SetBtnCall(null, Gold_Click);
+        btnScale = m_GoldObj.AddComponent<Anima_Scale>();
+        btnScale.AddAnima("down", Const_Data.BtnDownAnima);
+        btnScale.AddAnima("up", Const_Data.BtnUpAnima);
+        btn.SetAnimaCompent(btnScale);
+        btn.SetAnima("down", "up");
+        btn.SetBtnCall(null, Gold_Click);
 
-        btnOk = transform.Find("Btn_Free").GetComponent<UI_Button>();
-        m_FreeObj = btnOk.gameObject;
-        btnScaleDown = m_FreeObj.AddComponent<Anima_Scale>();
-        btnScaleDown.AddAnima("down", Const_Data.BtnDownAnima);
-        btnScaleDown.AddAnima("up", Const_Data.BtnUpAnima);
-        btnOk.SetAnimaCompent(btnScaleDown);
-        btnOk.SetAnima("down", "up");
-        btnOk.SetBtnCall(null, Free_Click);
+        btn = transform.Find("Btn_Free").GetComponent<UI_Button>();
+        m_FreeObj = btn.gameObject;
+        btnScale = m_FreeObj.AddComponent<Anima_Scale>();
+        btnScale.AddAnima("down", Const_Data.BtnDownAnima);
+        btnScale.AddAnima("up", Const_Data.BtnUpAnima);
+        btn.SetAnimaCompent(btnScale);
+        btn.SetAnima("down", "up");
+        btn.SetBtnCall(null, Free_Click);
 
-        btnOk = m_UseBtn.GetComponent<UI_Button>();
-        btnScaleDown = m_UseBtn.AddComponent<Anima_Scale>();
-        btnScaleDown.AddAnima("down", Const_Data.BtnDownAnima);
-        btnScaleDown.AddAnima("up", Const_Data.BtnUpAnima);
-        btnOk.SetAnimaCompent(btnScaleDown);
-        btnOk.SetAnima("down", "up");
-        btnOk.SetBtnCall(null, Use_Click);
+        btn = m_UseBtn.GetComponent<UI_Button>();
+        btnScale = m_UseBtn.AddComponent<Anima_Scale>();
+        btnScale.AddAnima("down", Const_Data.BtnDownAnima);
+        btnScale.AddAnima("up", Const_Data.BtnUpAnima);
+        btn.SetAnimaCompent(btnScale);
+        btn.SetAnima("down", "up");
+        btn.SetBtnCall(null, Use_Click);
 
 
-        btnOk = transform.Find("Btn_Left").GetComponent<UI_Button>();
-        btnScaleDown = btnOk.gameObject.AddComponent<Anima_Scale>();
-        btnScaleDown.AddAnima("down", Const_Data.BtnDownAnima);
-        btnScaleDown.AddAnima("up", Const_Data.BtnUpAnima);
-        btnOk.SetAnimaCompent(btnScaleDown);
-        btnOk.SetAnima("down", "up");
-        btnOk.SetBtnCall(null, Left_Click);
+        btn = transform.Find("Btn_Left").GetComponent<UI_Button>();
+        btnScale = btn.gameObject.AddComponent<Anima_Scale>();
+        btnScale.AddAnima("down", Const_Data.BtnDownAnima);
+        btnScale.AddAnima("up", Const_Data.BtnUpAnima);
+        btn.SetAnimaCompent(btnScale);
+        btn.SetAnima("down", "up");
+        btn.SetBtnCall(null, Left_Click);
 
-        btnOk = transform.Find("Btn_Right").GetComponent<UI_Button>();
-        btnScaleDown = btnOk.gameObject.AddComponent<Anima_Scale>();
-        btnScaleDown.AddAnima("down", Const_Data.BtnDownAnima);
-        btnScaleDown.AddAnima("up", Const_Data.BtnUpAnima);
-        btnOk.SetAnimaCompent(btnScaleDown);
-        btnOk.SetAnima("down", "up");
-        btnOk.SetBtnCall(null, Right_Click);
+        btn = transform.Find("Btn_Right").GetComponent<UI_Button>();
+        btnScale = btn.gameObject.AddComponent<Anima_Scale>();
+        btnScale.AddAnima("down", Const_Data.BtnDownAnima);
+        btnScale.AddAnima("up", Const_Data.BtnUpAnima);
+        btn.SetAnimaCompent(btnScale);
+        btn.SetAnima("down", "up");
+        btn.SetBtnCall(null, Right_Click);
 
-        btnOk = transform.Find("Btn_Close").GetComponent<UI_Button>();
-        btnScaleDown = btnOk.gameObject.AddComponent<Anima_Scale>();
-        btnScaleDown.AddAnima("down", Const_Data.BtnDownAnima);
-        btnScaleDown.AddAnima("up", Const_Data.BtnUpAnima);
-        btnOk.SetAnimaCompent(btnScaleDown);
-        btnOk.SetAnima("down", "up");
-        btnOk.SetBtnCall(null, CloseUI);
+        btn = transform.Find("Btn_Close").GetComponent<UI_Button>();
+        btnScale = btn.gameObject.AddComponent<Anima_Scale>();
+        btnScale.AddAnima("down", Const_Data.BtnDownAnima);
+        btnScale.AddAnima("up", Const_Data.BtnUpAnima);
+        btn.SetAnimaCompent(btnScale);
+        btn.SetAnima("down", "up");
+        btn.SetBtnCall(null, CloseUI);
     }
 
     /// <summary>

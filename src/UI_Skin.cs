@@ -342,23 +342,23 @@ public class UI_Skin : UI_Base {
     private void Btn_NotickClick() {
 
         // Stays Type_AD.Max when the current group has no ad type.
-        Type_AD aDType = Type_AD.Max;
+        Type_AD adType = Type_AD.Max;
         switch (m_CurGroup) {
             case 0:
-                aDType = Type_AD.AD_N_Skin;
+                adType = Type_AD.AD_N_Skin;
                 break;
             case 1:
-                aDType = Type_AD.AD_T_Skin;
+                adType = Type_AD.AD_T_Skin;
                 break;
             case 2:
-                aDType = Type_AD.AD_V_Skin;
+                adType = Type_AD.AD_V_Skin;
                 break;
             default:
                 break;
         }
 
-        Manager_SDK._Instance.ShowRewardAd(aDType);
-        // The callback reads m_CurGroup when the ad completes, not when it was requested. aDType
+        Manager_SDK._Instance.ShowRewardAd(adType);
+        // The callback reads m_CurGroup when the ad completes, not when it was requested. adType
         // is captured as the local value from this call.
         Manager_SDK._Instance.SetCompleteCall(() => {
             switch (m_CurGroup) {
@@ -390,7 +390,7 @@ public class UI_Skin : UI_Base {
                 default:
                     break;
             }
-            Manager_SDK._Instance.DisposeRewardAds(aDType);
+            Manager_SDK._Instance.DisposeRewardAds(adType);
 
         });
     }
